@@ -27,7 +27,7 @@ public class score : MonoBehaviour
 		main_score = 0;
 		end_hit = true;
 		start_hit = true;
-		spawn_obs = (obstacle_spawner)this.GetComponent("spawn_obs");
+		spawn_obs = (obstacle_spawner)this.GetComponent("obstacle_spawner");
 		spawn_obs.spawn_obs(tunnel_one);
 		h_score = PlayerPrefs.GetInt("h_score");
 		gameend = false;
