@@ -32,11 +32,15 @@ public static class start {
 		GameObject o = GameObject.Find("/" + name);
 		GUITexture t = o == null ? null : o.GetComponent<GUITexture>();
 		if (t == null) return false;
-		Rect r = t.pixelInset;
-		Input.tap(new Vector2(o.transform.position.x * Screen.width + r.x + r.width / 2, o.transform.position.y * Screen.height + r.y + r.height / 2));
+		Input.tap(centre(t));
 		Engine.step();
 		wait(0.3f);
 		return true;
+	}
+
+	public static Vector2 centre (GUITexture t) {
+		Rect r = t.pixelInset;
+		return new Vector2(t.transform.position.x * Screen.width + r.x + r.width / 2, t.transform.position.y * Screen.height + r.y + r.height / 2);
 	}
 
 	public static void wait (float seconds) {

@@ -38,11 +38,11 @@ public static class scene {
 		for (int i = 0; i < 5; i++) tut.tut_images[i] = blank<Texture>("tutorial_page_" + (i + 1));
 
 		HUD hud = new GameObject("HUD").AddComponent<HUD>();
-		hud.move_pad = texture("move_pad", 0, 0, 0, 0, false);
-		hud.left_45 = texture("left_45", 0.59f, 0.26f, -72, -21, false);
-		hud.right_45 = texture("right_45", 0.89f, 0.26f, -72, -21, false);
-		hud.turn_90 = texture("turn_90", 0.74f, 0.35f, -72, 80, false);
-		hud.turn_reset = texture("turn_reset", 0.74f, 0.16f, -72, -117, false);
+		hud.move_pad = texture("move_pad", 0, 0, 0, 10, false);
+		hud.left_45 = texture("left_45", 0.59f, 0.26f, -134, -21, false);
+		hud.right_45 = texture("right_45", 0.89f, 0.26f, -10, -21, false);
+		hud.turn_90 = texture("turn_90", 0.74f, 0.35f, -72, -64, false);
+		hud.turn_reset = texture("turn_reset", 0.74f, 0.16f, -72, -118, false);
 		hud.pause = texture("pause", 0, 1, 10, -90, false);
 		hud.music = texture("music", 0, 1, 100, -90, false);
 		hud.score_text = text("score_text");
