@@ -87,10 +87,15 @@ namespace UnityEngine {
 		}
 
 		public static float LerpAngle (float a, float b, float t) {
-			float delta = (b - a) % 360;
-			if (delta < 0) delta += 360;
+			float delta = turn(b - a);
 			if (delta > 180) delta -= 360;
 			return a + delta * Clamp(t, 0, 1);
+		}
+
+		// degrees from 0 up to 360
+		internal static float turn (float degrees) {
+			float t = degrees % 360;
+			return t < 0 ? t + 360 : t;
 		}
 
 		public static float MoveTowards (float current, float target, float maxDelta) {

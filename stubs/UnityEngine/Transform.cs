@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get { return angles; }
-			set { angles = new Vector3(turn(value.x), turn(value.y), turn(value.z)); }
+			set { angles = new Vector3(Mathf.turn(value.x), Mathf.turn(value.y), Mathf.turn(value.z)); }
 		}
 
 		public Quaternion rotation {
@@ -70,11 +70,6 @@ namespace UnityEngine {
 
 		public void LookAt (Transform target) {
 			LookAt(target.position);
-		}
-
-		static float turn (float degrees) {
-			float t = degrees % 360;
-			return t < 0 ? t + 360 : t;
 		}
 
 		public IEnumerator GetEnumerator () {
