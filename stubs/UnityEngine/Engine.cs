@@ -159,7 +159,7 @@ namespace UnityEngine {
 						part.destroyed = true;
 						objects.Remove(part);
 					}
-					if (d.Key.transform.parent != null) d.Key.transform.parent.children.Remove(d.Key.transform);
+					d.Key.transform.parent = null;
 				}
 		}
 
