@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class gameover : MonoBehaviour {
 		[System.NonSerialized]
-		public static bool ab;
+		public static bool showing;
 		public GUITexture bg;
 		public GUIText score_m;
 		public GUIText score_h;
@@ -19,7 +19,7 @@ public class gameover : MonoBehaviour {
 		public int old_h;
 		
 		public void Start(){
-		ab = false;		
+		showing = false;		
 		SW = Screen.width;
 		SH = Screen.height;
 		bg_W = SW*0.6f;
@@ -78,7 +78,7 @@ old_h = PlayerPrefs.GetInt("h_score");
 }
 		
 	public void Update (){
-	if (ab){
+	if (showing){
 	bg.enabled = true;
 	retry.enabled = true;
 	score_h.enabled = true;

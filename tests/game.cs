@@ -23,7 +23,7 @@ public abstract class game : IDisposable {
 
 	// a new start of the app: the saved data stays
 	protected static void restart () {
-		HUD.hud = HUD.start = tutorial.ag = gameover.ab = score.gameend = false;
+		HUD.hud = HUD.start = tutorial.showing = gameover.showing = score.gameend = false;
 		main_menu.tut = mute.sound_flag = score.main_score = score.h_score = 0;
 		Time.timeScale = 1;
 		Engine.load(scene.build);

@@ -83,10 +83,10 @@ public class main_menu : MonoBehaviour
 		if(Input.GetMouseButton(0) && play.HitTest(Input.mousePosition) && !HUD.hud)
 		{
 			if(tut == 0)
-				tutorial.ag = true;
+				tutorial.showing = true;
 			else
 			{
-				tutorial.ag = false;
+				tutorial.showing = false;
 				HUD.start = true;
 			}
 			HUD.hud = true;
@@ -95,7 +95,7 @@ public class main_menu : MonoBehaviour
 		}
 		if(Input.GetKey(KeyCode.Delete))
 			PlayerPrefs.DeleteAll();
-		if(!HUD.start && !rank_disp && !tutorial.ag && rate == 0)
+		if(!HUD.start && !rank_disp && !tutorial.showing && rate == 0)
 		{
 			rtime += Time.deltaTime;
 			if(rtime > 3)

@@ -88,7 +88,7 @@ public class score : MonoBehaviour
 			PlayerPrefs.SetInt("h_score", h_score);
 		}
 		yield return new WaitForSeconds(1.3f);
-		gameover.ab = true;
+		gameover.showing = true;
 		Time.timeScale = 0;
 		HUD.hud = false;
 		UnityEngine.Object.Destroy(this.gameObject);

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class tutorial : MonoBehaviour
 {
-	public static bool ag;
+	public static bool showing;
 	public GUITexture down;
 	public GUITexture msg;
 	public GUITexture ok;
@@ -44,7 +44,7 @@ public class tutorial : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if(ag)
+		if(showing)
 		{
 			ok.enabled = true;
 			down.enabled = true;
@@ -86,7 +86,7 @@ public class tutorial : MonoBehaviour
 				HUD.start = true;
 				main_menu.tut = 1;
 				PlayerPrefs.SetInt("tutorial", 1);
-				ag = false;
+				showing = false;
 			}
 		}
 		else
@@ -94,7 +94,7 @@ public class tutorial : MonoBehaviour
 			ok.enabled = false;
 			down.enabled = false;
 			msg.enabled = false;
-			ag = false;
+			showing = false;
 		}
 	}
 
