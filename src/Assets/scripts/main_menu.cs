@@ -151,8 +151,4 @@ public class main_menu : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		tab = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

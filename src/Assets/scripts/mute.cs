@@ -17,8 +17,4 @@ public class mute : MonoBehaviour
 		else
 			AudioListener.volume = 0;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -82,8 +82,4 @@ public class obstacle_spawner : MonoBehaviour
 		else if(score.main_score > 700 && score.main_score <= 800)
 			max = 21;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -93,8 +93,4 @@ public class score : MonoBehaviour
 		HUD.hud = false;
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -103,8 +103,4 @@ public class tutorial : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		tab = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }
