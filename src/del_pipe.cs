@@ -21,9 +21,9 @@ public Camera main_cam;
 public int rand_ang;
 	
 	public void Start (){
-int mi_a = UnityEngine.Random.Range(0,2);
+int ran = UnityEngine.Random.Range(0,2);
 
-if (mi_a == 0) rand_ang =1;
+if (ran == 0) rand_ang =1;
 else
 rand_ang = -1;
 		
@@ -38,26 +38,24 @@ main_cam = GameObject.Find ("/Camera").camera;
 		if (this.gameObject.tag == "fire_p" || this.gameObject.tag == "fire_wall" || this.gameObject.tag == "laser_s_w" || this.gameObject.tag == "w_laser" || this.gameObject.tag == "c_laser_1" || this.gameObject.tag == "s_laser" || this.gameObject.tag == "i_laser" || this.gameObject.tag == "fire_pipe_s" || this.gameObject.tag == "fire_wall_m" || this.gameObject.tag == "fire_pipe_m")
 		this.gameObject.audio.enabled = false;
 		
-		string ti = this.gameObject.tag;
-			if (ti == "s_pipe" || ti == "i_pipe") {
+		string kind = this.gameObject.tag;
+			if (kind == "s_pipe" || kind == "i_pipe") {
 				rand_tex = UnityEngine.Random.Range(0,6);
 				this.renderer.material = pipe_m[rand_tex];
 				this.transform.Rotate(-90,0,0);
 				this.transform.Rotate(0,UnityEngine.Random.Range(-45,90),0);
 			
-				int moving = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos = this.transform.position;
-m_pos.x = moving;
-				this.transform.position = m_pos;
+				Vector3 pos = this.transform.position;
+pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.position = pos;
 			}
-			else if(ti== "d_pipe"){
+			else if(kind== "d_pipe"){
 				rand_tex = UnityEngine.Random.Range(0,6);
 				this.renderer.material = pipe_m[rand_tex];
 
-				int moving = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos = this.transform.parent.position;
-	m_pos.x = moving;
-				this.transform.parent.position = m_pos;
+				Vector3 pos = this.transform.parent.position;
+	pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.parent.position = pos;
 				
 			while (rand_rot == last_rand)
 			rand_rot = UnityEngine.Random.Range(0,4);
@@ -71,7 +69,7 @@ m_pos.x = moving;
 				
 				last_rand = rand_rot;
 			}
-			else if(ti== "c_pipe"){
+			else if(kind== "c_pipe"){
 			while (rand_rot == last_rand)
 			rand_rot = UnityEngine.Random.Range(0,4);
 			
@@ -84,11 +82,11 @@ m_pos.x = moving;
 				
 				last_rand = rand_rot;
 			}
-			else if(ti== "cc_pipe"){
+			else if(kind== "cc_pipe"){
 				rand_tex = UnityEngine.Random.Range(0,6);
 				this.renderer.material = pipe_m[rand_tex];
 			}
-			else if(ti== "t_pipe" || ti== "4_pipe"){
+			else if(kind== "t_pipe" || kind== "4_pipe"){
 				rand_tex = UnityEngine.Random.Range(0,6);
 				this.renderer.material = pipe_m[rand_tex];
 				
@@ -104,7 +102,7 @@ m_pos.x = moving;
 				
 				last_rand = rand_rot;
 			}
-			else if(ti == "s_wall" || ti== "i_wall") {
+			else if(kind == "s_wall" || kind== "i_wall") {
 				rand_tex = UnityEngine.Random.Range(0,12);
 				this.renderer.material = wall_m[rand_tex];
 				
@@ -120,12 +118,11 @@ while (rand_rot == last_rand)
 				
 				last_rand = rand_rot;
 				
-				int mov1 = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos1 = this.transform.position;
-	m_pos1.x = mov1;
-				this.transform.position = m_pos1;
+				Vector3 pos = this.transform.position;
+	pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.position = pos;
 			}
-			else if(ti== "d_wall"){
+			else if(kind== "d_wall"){
 				rand_tex = UnityEngine.Random.Range(0,12);
 				foreach(Transform child in this.transform){
 				if(child.gameObject.tag == "d_wall"){
@@ -145,12 +142,11 @@ while (rand_rot == last_rand)
 				
 				last_rand = rand_rot;
 				
-				int mov3 = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos3 = this.transform.position;
-	m_pos3.x = mov3;
-				this.transform.position = m_pos3;
+				Vector3 pos = this.transform.position;
+	pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.position = pos;
 			}
-			else if(ti == "fire_p") {				
+			else if(kind == "fire_p") {				
 while (rand_rot == last_rand)
 			rand_rot = UnityEngine.Random.Range(0,4);
 			
@@ -163,12 +159,11 @@ while (rand_rot == last_rand)
 				
 				last_rand = rand_rot;	
 				
-				int mov2 = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos2 = this.transform.position;
-	m_pos2.x = mov2;
-				this.transform.position = m_pos2;
+				Vector3 pos = this.transform.position;
+	pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.position = pos;
 			}
-			else if(ti == "fire_wall") {				
+			else if(kind == "fire_wall") {				
 while (rand_rot == last_rand)
 			rand_rot = UnityEngine.Random.Range(0,4);
 			
@@ -181,13 +176,12 @@ while (rand_rot == last_rand)
 				
 				last_rand = rand_rot;				
 			}
-		else if(ti == "laser_s_w") {				
-				int mov3 = UnityEngine.Random.Range(-20,-1);
-				Vector3 m_pos3 = this.transform.position;
-	m_pos3.x = mov3;
-				this.transform.position = m_pos3;
+		else if(kind == "laser_s_w") {				
+				Vector3 pos = this.transform.position;
+	pos.x = UnityEngine.Random.Range(-20,-1);
+				this.transform.position = pos;
 			}
-			else if(ti == "moving_w") {	
+			else if(kind == "moving_w") {	
 				rand_tex = UnityEngine.Random.Range(0,12);
 				foreach(Transform child in this.transform){
 				if(child.gameObject.tag == "moving_w"){
@@ -196,10 +190,10 @@ while (rand_rot == last_rand)
 				}		
 		
 			}
-			else if(ti== "canon"){
+			else if(kind== "canon"){
 			Destroy(this.gameObject,10);
 			}
-			else if(ti == "d_turret"){
+			else if(kind == "d_turret"){
 			while (rand_rot == last_rand)
 			rand_rot = UnityEngine.Random.Range(0,4);
 			
@@ -210,10 +204,9 @@ while (rand_rot == last_rand)
 				else if(rand_rot==2){
 					this.transform.Rotate(0,0,90);
 				
-					float mov1 = -13;
-				Vector3 m_pos1 = this.transform.position;
-	m_pos1.x = mov1;
-				this.transform.position = m_pos1;
+				Vector3 pos = this.transform.position;
+	pos.x = -13;
+				this.transform.position = pos;
 				}
 				last_rand = rand_rot;
 			}
@@ -231,8 +224,8 @@ while (rand_rot == last_rand)
 		if (this.transform.position.z < player.transform.position.z && this.tag != "canon" )
         Destroy(this.gameObject);
 		
-		string qi = this.gameObject.tag;
-			if (qi == "s_laser" || qi == "i_laser" || qi == "fire_pipe_s") {
+		string kind = this.gameObject.tag;
+			if (kind == "s_laser" || kind == "i_laser" || kind == "fire_pipe_s") {
 				speed =15;
 				if (this.transform.position.x==-29)
 				move =1;
@@ -240,12 +233,11 @@ while (rand_rot == last_rand)
 				move =-1;
 				this.transform.Translate(Vector3.right * Time.deltaTime * move * speed,Space.World);
 				
-				float mov1 = Mathf.Clamp(this.transform.position.x, -29,8 );
-				Vector3 m_pos1 = this.transform.position;
-	m_pos1.x = mov1;
-				this.transform.position = m_pos1;
+				Vector3 pos = this.transform.position;
+	pos.x = Mathf.Clamp(pos.x, -29,8 );
+				this.transform.position = pos;
 			}
-			else if (qi == "w_laser") {
+			else if (kind == "w_laser") {
 				speed = 15;
 				if (this.transform.position.x==-29)
 				move =1;
@@ -253,12 +245,11 @@ while (rand_rot == last_rand)
 				move =-1;
 				this.transform.Translate(Vector3.right * Time.deltaTime * move * speed,Space.World);
 				
-				float mov1 = Mathf.Clamp(this.transform.position.x, -29,8 );
-				Vector3 m_pos1 = this.transform.position;
-	m_pos1.x = mov1;
-				this.transform.position = m_pos1;
+				Vector3 pos = this.transform.position;
+	pos.x = Mathf.Clamp(pos.x, -29,8 );
+				this.transform.position = pos;
 			}
-			else if (qi == "c_laser_1") {
+			else if (kind == "c_laser_1") {
 				speed =15;
 				if (this.transform.localPosition.x==-20)
 				move =1;
@@ -266,12 +257,11 @@ while (rand_rot == last_rand)
 				move =-1;
 				this.transform.Translate(Vector3.right * Time.deltaTime * move * speed,Space.World);
 				
-				float mov1 = Mathf.Clamp(this.transform.localPosition.x, -20,20 );
-				Vector3 m_pos1 = this.transform.localPosition;
-	m_pos1.x = mov1;
-				this.transform.localPosition = m_pos1;
+				Vector3 pos = this.transform.localPosition;
+	pos.x = Mathf.Clamp(pos.x, -20,20 );
+				this.transform.localPosition = pos;
 			}
-			else if (qi == "c_laser_2") {
+			else if (kind == "c_laser_2") {
 				speed = 15;
 				if (this.transform.localPosition.x==-20)
 				move =1;
@@ -279,31 +269,28 @@ while (rand_rot == last_rand)
 				move =-1;
 				this.transform.Translate(Vector3.right * Time.deltaTime * move * speed,Space.World);
 				
-				float mov1 = Mathf.Clamp(this.transform.localPosition.x, -20,20 );
-				Vector3 m_pos1 = this.transform.localPosition;
-	m_pos1.x = mov1;
-				this.transform.localPosition = m_pos1;
+				Vector3 pos = this.transform.localPosition;
+	pos.x = Mathf.Clamp(pos.x, -20,20 );
+				this.transform.localPosition = pos;
 			}
-			else if(qi == "moving_w" || qi== "fire_wall_m")
+			else if(kind == "moving_w" || kind== "fire_wall_m")
 			{
 				rtime+= Time.deltaTime;
 			if (rtime > 4){
 				rtime =0;
 				
-				float mov2 = this.transform.eulerAngles.z + 45 * rand_ang;
-				Vector3 m_pos2 = this.transform.eulerAngles;
-m_pos2.z = mov2;
-				this.transform.eulerAngles = m_pos2;
+				Vector3 angles = this.transform.eulerAngles;
+angles.z += 45 * rand_ang;
+				this.transform.eulerAngles = angles;
 			}
 			}
-			else if(qi== "prop" || qi == "fire_pipe_m")
+			else if(kind== "prop" || kind == "fire_pipe_m")
 			{
-				float mov2 = this.transform.eulerAngles.z + 55 * Time.deltaTime * rand_ang;
-				Vector3 m_pos2 = this.transform.eulerAngles;
-m_pos2.z = mov2;
-				this.transform.eulerAngles = m_pos2;
+				Vector3 angles = this.transform.eulerAngles;
+angles.z += 55 * Time.deltaTime * rand_ang;
+				this.transform.eulerAngles = angles;
 			}
-			else if (qi == "turt" || qi == "d_turret_s")
+			else if (kind == "turt" || kind == "d_turret_s")
 			{
 				if (player!=null)
 				{
@@ -316,9 +303,9 @@ m_pos2.z = mov2;
 							rtime+= Time.deltaTime;
 			if (rtime > 0.5f){
 			rtime = 0;
-			GameObject mi_canon = (GameObject) Instantiate(this.canon, barrel.transform.position, this.transform.rotation);
+			GameObject cannonball = (GameObject) Instantiate(this.canon, barrel.transform.position, this.transform.rotation);
 main_cam.audio.PlayOneShot(canon_fire,1);
-mi_canon.rigidbody.AddForce(this.transform.forward * 5000);
+cannonball.rigidbody.AddForce(this.transform.forward * 5000);
 			}
 			
 			
