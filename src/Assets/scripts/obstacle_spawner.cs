@@ -37,25 +37,23 @@ public class obstacle_spawner : MonoBehaviour
 			spawn_pipe[j] = (GameObject)UnityEngine.Object.Instantiate(spawn_obj[ran], spawn_pos[j].position, Quaternion.identity);
 			if(spawn_pipe[j].tag == "turt")
 			{
-				int ran1 = UnityEngine.Random.Range(0, 4);
-				if(ran1 == 0)
+				int wall = UnityEngine.Random.Range(0, 4);
+				if(wall == 0)
 					spawn_pipe[j].transform.position = new Vector3(spawn_pipe[j].transform.position.x, 65, spawn_pipe[j].transform.position.z);
-				if(ran1 == 1)
+				if(wall == 1)
 					spawn_pipe[j].transform.position = new Vector3(spawn_pipe[j].transform.position.x, 21, spawn_pipe[j].transform.position.z);
-				if(ran1 == 2)
+				if(wall == 2)
 					spawn_pipe[j].transform.position = new Vector3(11, spawn_pipe[j].transform.position.y, spawn_pipe[j].transform.position.z);
-				if(ran1 == 3)
+				if(wall == 3)
 					spawn_pipe[j].transform.position = new Vector3(-32, spawn_pipe[j].transform.position.y, spawn_pipe[j].transform.position.z);
-				int angle = -180;
 				Vector3 angles = spawn_pipe[j].transform.eulerAngles;
-				angles.y = angle;
+				angles.y = -180;
 				spawn_pipe[j].transform.eulerAngles = angles;
 			}
 			if(spawn_pipe[j].tag == "d_turret")
 			{
-				int angle = -180;
 				Vector3 angles = spawn_pipe[j].transform.eulerAngles;
-				angles.y = angle;
+				angles.y = -180;
 				spawn_pipe[j].transform.eulerAngles = angles;
 			}
 		}
