@@ -79,9 +79,9 @@ public float fog;
 		}
 	}
 	public void set_effect(){
-	int idea = UnityEngine.Random.Range(0,3);
+	int ran = UnityEngine.Random.Range(0,3);
 	
-		if (idea == 1)
+		if (ran == 1)
 		{
 		effect_start = true;
 		effect_type = UnityEngine.Random.Range(0,2);
