@@ -27,49 +27,40 @@ public class gameover : MonoBehaviour {
 		new_h_W =SW * 0.15f;
 		new_h_H = new_h_W/1.1f;
 		
-		float mov = -bg_W/2;
 	Rect m_pos = bg.pixelInset;
-m_pos.x = mov;
+m_pos.x = -bg_W/2;
 	bg.pixelInset = m_pos;
 	
-		mov = -bg_W/2;
 	 m_pos = bg.pixelInset;
-m_pos.y = mov;
+m_pos.y = -bg_W/2;
 	bg.pixelInset = m_pos;
 	
-		mov = new_h_W;
 	 m_pos = new_h.pixelInset;
-m_pos.width = mov;
+m_pos.width = new_h_W;
 	new_h.pixelInset = m_pos;
 	
-		mov = new_h_H;
 	 m_pos = new_h.pixelInset;
-m_pos.height = mov;
+m_pos.height = new_h_H;
 	new_h.pixelInset = m_pos;
 	
-		mov = bg_W;
 	 m_pos = bg.pixelInset;
-m_pos.width = mov;
+m_pos.width = bg_W;
 	bg.pixelInset = m_pos;
 	
-		mov = bg_W;
 	 m_pos = bg.pixelInset;
-m_pos.height = mov;
+m_pos.height = bg_W;
 	bg.pixelInset = m_pos;
 	
-		mov = but_W;
 	 m_pos = retry.pixelInset;
-m_pos.width = mov;
+m_pos.width = but_W;
 	retry.pixelInset = m_pos;
 	
-		mov = but_W;
 	 m_pos = retry.pixelInset;
-m_pos.height = mov;
+m_pos.height = but_W;
 	retry.pixelInset = m_pos;
 	
-		 mov = -but_W/2;
 	 m_pos = retry.pixelInset;
-m_pos.x = mov;
+m_pos.x = -but_W/2;
 	retry.pixelInset = m_pos;
 
 score_m.fontSize = (int)(SW* 0.05f);
