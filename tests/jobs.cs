@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, through the scripts as play/ joins them, then the rules they rest on.
+// One test for each thing the game does, through the scripts as play/ joins them, then the rules they rest on.
 using System;
 using UnityEngine;
 using Xunit;
